@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class TimeOut : MonoBehaviour {
+
+
+    private float startTime;
+    private float currentTime;
+	public float timer = 2.0f;
+	
+	
+	public void ResetTimer() {
+	    startTime = Time.timeSinceLevelLoad;
+	
+	}
+	
+	/// <summary>
+	/// Expired once more than timer seconds have passed since ResetTimer; Abs also counts a start
+	/// time in the future.
+	/// </summary>
+	public bool isExpired() {
+	    currentTime = Time.timeSinceLevelLoad;
+	    
+	    if(Mathf.Abs(startTime - currentTime) > timer) {
+	        return true;   
+	    }else {
+	  
+	        return false;
+	    }
+	}
+
+    /// <summary>
+    /// Sets the start time, not the duration.
+    /// </summary>
+    public void setTimer(float time)
+    {
+        
+        startTime = time;
+    }
+}
