@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from a cleared engine with the game's scenes registered.</summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        Level_Manager.levels = 0;
+        Level_Changer.LevelComplete = false;
+        UI_Handler.firstTime = true;
+        Scenes.Register();
+    }
+
+    protected static void Exit(GameObject zone, GameObject who) { zone.SendMessage("OnTriggerExit", who.GetComponent<Collider>()); }
+
+    /// <summary>Loads Gameplay on the given level and runs its first frame.</summary>
+    protected static Level_Manager Play(int level)
+    {
+        Level_Manager.levels = level;
+        Host.Load("Gameplay");
+        Host.Frame();
+        return Level_Manager.instance;
+    }
+}
