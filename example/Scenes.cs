@@ -10,14 +10,14 @@ using UnityEngine.UI;
 public static class Scenes
 {
     /// <summary>Builds the chosen level's objects under its root, indexed by level.</summary>
-    public static Action<Level_Manager, Transform>[] LevelContent = new Action<Level_Manager, Transform>[10];
+    public static Action<Level_Manager, Transform>[] LevelContent;
 
     public static void Register()
     {
         Host.Register("Splash", () => Obj<SplashScreenScript>("Splash"));
         Host.Register("MainMenu", MainMenu);
         Host.Register("Gameplay", Gameplay);
-        LevelContent[0] = Level1;
+        LevelContent = new Action<Level_Manager, Transform>[] { Level1, null, null, null, null, null, null, null, null, null };
     }
 
     public static GameObject Obj(string name, Transform parent = null, bool active = true)
@@ -35,7 +35,7 @@ public static class Scenes
 
     public static AudioClip Clip(string name, float seconds) { return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false); }
 
-    static GameObject[] Many(string name, int count, Transform parent, bool active = true)
+    public static GameObject[] Many(string name, int count, Transform parent, bool active = true)
     {
         return Enumerable.Range(0, count).Select(i => Obj(name + " " + (i + 1), parent, active)).ToArray();
     }
@@ -112,10 +112,7 @@ public static class Scenes
         level.parent = lm;
         level.objectives = new bool[6];
         level.Boxtext = Obj<Text>("Box Count", Obj("Box Panel", root, false).transform);
-        var door = Obj<UnlockDoor>("Cell Door", root);
-        door.gameObject.AddComponent<AudioSource>();
-        door.keys = door.transform;
-        Obj("Key", door.transform);
+        UnlockDoor door = Door("Cell Door", root, 1);
         var puzzle = Obj<Puzzle_Checker>("Puzzle", root, false);
         level.Activities = new[] { Obj<DetectTriggerMessage>("Room Trigger", root).gameObject, Obj<DetectTrigger>("Hallway Trigger", root, false).gameObject,
             door.gameObject, Obj<DetectTrigger>("Dead End Trigger", root, false).gameObject, Obj<CameraPathAnimator>("Camera Path", root, false).gameObject, puzzle.gameObject };
@@ -126,9 +123,26 @@ public static class Scenes
         Obj<Animator>("Wall Door", puzzle.wall.transform);
         puzzle.sceneCam = lm.SceneCamera;
         puzzle.camPosition = Many("Camera Point", 2, puzzle.transform).Select(o => o.transform).ToArray();
-        puzzle.puzzleBoxes = Many("Box", 4, puzzle.transform).Select(b =>
+        puzzle.puzzleBoxes = Boxes(4, puzzle.transform);
+    }
+
+    /// <summary>A door whose keys are its children.</summary>
+    public static UnlockDoor Door(string name, Transform parent, int keys, bool active = true)
+    {
+        var door = Obj<UnlockDoor>(name, parent, active);
+        door.gameObject.AddComponent<AudioSource>();
+        door.keys = door.transform;
+        door.Celldooropensound = Clip("Cell Door Opens", 1.5f);
+        Many("Key", keys, door.transform);
+        return door;
+    }
+
+    /// <summary>Box spots, each with four CheckTriggers, and the boxes to push onto them.</summary>
+    public static PuzzleBox[] Boxes(int count, Transform parent, bool active = true)
+    {
+        return Many("Box", count, parent).Select(b =>
         {
-            var spot = Obj<PuzzleBox>(b.name + " Spot", puzzle.transform);
+            var spot = Obj<PuzzleBox>(b.name + " Spot", parent, active);
             spot.box = b;
             Obj<BoxCollider>(b.name + " Collider", b.transform);
             for (int i = 0; i < 4; i++) Obj<CheckTrigger>("Check", spot.transform);

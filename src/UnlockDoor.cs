@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UnlockDoor : MonoBehaviour {
     AnimationClip dooropenandclose;
-    AudioClip Celldooropensound;
+    public AudioClip Celldooropensound;
     GameObject door;
 	[Header("Total Keys Req To Unlock This Door")]
 	public int totalKeys;
