@@ -24,7 +24,7 @@ public class AdjustSpeedWithAnimation_SplineMove : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
-        
+        StartCoroutine(Wait());
     }
 	
 	// Update is called once per frame

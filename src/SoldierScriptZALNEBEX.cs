@@ -33,8 +33,9 @@ public class SoldierScriptZALNEBEX : MonoBehaviour
         script = GetComponent<ZALNEBEXEnemyScripts>();
         calculateScore = true;
 
-        // A missing key reads as 0. An empty enableOnLevels keeps the soldier on every level.
-        int level = PlayerPrefs.GetInt("Level");
+        // The current level is the one Level_Manager plays. An empty enableOnLevels keeps the
+        // soldier on every level.
+        int level = Level_Manager.levels;
 
         bool toBeDestroyed = true;
         for (int i = 0; i < enableOnLevels.Length; i++)

@@ -3,8 +3,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts from a cleared engine with the game's scenes registered.</summary>
-public abstract class GameTest
+/// <summary>
+/// Each test starts from a cleared engine with the game's scenes registered, and ends with no
+/// error or exception logged.
+/// </summary>
+public abstract class GameTest : System.IDisposable
 {
     protected GameTest()
     {
@@ -12,8 +15,11 @@ public abstract class GameTest
         Level_Manager.levels = 0;
         Level_Changer.LevelComplete = false;
         UI_Handler.firstTime = true;
+        Puzzle_Checker.Boxes = 0;
         Scenes.Register();
     }
+
+    public void Dispose() { Assert.Empty(Host.Errors); }
 
     protected static void Exit(GameObject zone, GameObject who) { zone.SendMessage("OnTriggerExit", who.GetComponent<Collider>()); }
 

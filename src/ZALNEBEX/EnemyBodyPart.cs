@@ -30,6 +30,7 @@ namespace ZALNEBEX {
 		}
 
 		rootParent = mine.GetComponent<ZALNEBEXEnemyScripts> ();
+		playerHead = rootParent.player.transform;
 		collider = GetComponent<Collider> ();
 		}
 
@@ -60,7 +61,7 @@ namespace ZALNEBEX {
 		}
 
 			// The head turns toward playerHead every frame only while the root's lookAtPlayer is
-			// true. playerHead is hidden in the inspector, so it has to be assigned from code.
+			// true. playerHead is the root's player, handed on in Awake.
 			if (isHead == true && rootParent.lookAtPlayer == true) {
 				transform.LookAt (playerHead);
 			}
