@@ -23,6 +23,14 @@ public abstract class GameTest : System.IDisposable
 
     protected static void Exit(GameObject zone, GameObject who) { zone.SendMessage("OnTriggerExit", who.GetComponent<Collider>()); }
 
+    /// <summary>Builds objects as a scene load does: Awake comes after the builder set their fields.</summary>
+    protected static T Built<T>(System.Func<T> build)
+    {
+        T made = default(T);
+        Host.Build(() => made = build());
+        return made;
+    }
+
     /// <summary>Loads Gameplay on the given level and runs its first frame.</summary>
     protected static Level_Manager Play(int level)
     {

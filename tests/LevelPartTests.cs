@@ -11,13 +11,6 @@ public class LevelPartTests : GameTest
 
     public LevelPartTests() { lm = Play(0); }
 
-    static T Built<T>(System.Func<T> build)
-    {
-        T made = default(T);
-        Host.Build(() => made = build());
-        return made;
-    }
-
     string Banner { get { return lm.ObjBanner.msg.text; } }
 
     [Fact]
