@@ -5,7 +5,7 @@
 using System;
 using UnityEngine;
 
-public enum MoPubAdPosition { TopLeft, TopCenter, TopRight, Centered, BottomLeft, BottomCenter, BottomRight }
+public enum MoPubAdPosition { TopLeft }
 
 public static class MoPubAds
 {

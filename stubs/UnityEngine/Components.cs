@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         public Vector2 mainTextureOffset { get; set; }
         public Material(Shader shader) { name = shader.name; }
-        public Material(Material source) { name = source.name; mainTextureOffset = source.mainTextureOffset; }
     }
 
     public class Renderer : Component
@@ -180,7 +179,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters[name] = false; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return current; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return next; }

@@ -70,11 +70,6 @@ namespace UnityEngine
             transform = (Transform)Attach(new Transform());
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components) AddComponent(type);
-        }
-
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfFlag; } }
 
@@ -205,7 +200,6 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Host.routines.RemoveAll(r => r.owner == this); }
         public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { owner = this, method = methodName, at = Time.time + time }); }
         public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
         public static void print(object message) { Debug.Log(message); }

@@ -27,7 +27,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+    public enum KeyCode { None = 0, Escape = 27, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
 
     public static class Input
     {
