@@ -267,7 +267,7 @@ namespace UnityEngine
             }
             var routine = new Routine { owner = owner, body = body };
             if (Step(routine)) routines.Add(routine);
-            return new Coroutine { routine = body };
+            return new Coroutine();
         }
 
         static bool Step(Routine routine)
@@ -352,7 +352,7 @@ namespace UnityEngine
                     if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
                 }
             }
-            building = !outer;
+            if (outer) building = false;
             if (outer && copy.activeInHierarchy)
             {
                 foreach (MonoBehaviour mb in copy.GetComponentsInChildren<MonoBehaviour>()) Wake(mb);

@@ -210,10 +210,7 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
     }
 
-    public sealed class Coroutine
-    {
-        internal IEnumerator routine;
-    }
+    public sealed class Coroutine { }
 
     public class YieldInstruction { }
 
