@@ -29,11 +29,11 @@ public class TimeOut : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Sets the start time, not the duration.
+    /// Sets the timer's duration.
     /// </summary>
     public void setTimer(float time)
     {
         
-        startTime = time;
+        timer = time;
     }
 }

@@ -65,13 +65,16 @@ public class CombatTests : GameTest
     [Fact]
     public void AttackPressesChainACombo()
     {
+        playerAnim.runtimeAnimatorController.animationClips = new[] { new AnimationClip { name = "Punch1", length = 0.8f } };
         player.AttackPressEvent();
         Assert.Equal(1001, playerAnim.GetInteger("ATK_ID"));
-        Host.Run(0.3f);
+        playerAnim.Play("Punch1");
+        Host.Run(0.1f);
         player.AttackPressEvent();
         Assert.Equal(1002, playerAnim.GetInteger("ATK_ID"));
+        Host.Run(0.7f);
         Assert.True(playerAnim.GetBool("Attacking"));
-        Host.Run(0.6f);
+        Host.Run(0.2f);
         Assert.False(playerAnim.GetBool("Attacking"));
         player.AttackPressEvent();
         Assert.Equal(1001, playerAnim.GetInteger("ATK_ID"));
