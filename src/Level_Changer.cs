@@ -98,9 +98,9 @@ public class Level_Changer : MonoBehaviour
             PlayerPrefs.SetInt(rateus,0);
         }
 
-        if(PlayerPrefs.GetInt(isRated,0)!=1)
+        if(PlayerPrefs.GetString(isRated,"no")!="yes")
         {
-            PlayerPrefs.SetInt(isRated,0);
+            PlayerPrefs.SetString(isRated,"no");
         }
 
         // From index 9 on there is no following level, so the Next button is hidden.

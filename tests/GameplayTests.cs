@@ -91,6 +91,15 @@ public class GameplayTests : GameTest
         Host.Frame();
         Assert.True(lm.panels[5].activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt(Level_Changer.rateus));
+        for (int i = 0; i < 3; i++)
+        {
+            lm = Play(0);
+            Level_Changer.LevelComplete = true;
+            Host.Frame();
+            Assert.False(lm.panels[6].activeSelf);
+            Assert.True(lm.panels[5].activeSelf);
+        }
+        Assert.Equal("yes", PlayerPrefs.GetString(Level_Changer.isRated));
     }
 
     [Fact]
