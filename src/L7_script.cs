@@ -105,7 +105,7 @@ public class L7_script : MonoBehaviour
 
 				if (objectives [5] == true) {
 					// Clears the final message; there is no new goal after the last door.
-					HUDController.instance.ClearMessage (HUDController.instance.messageUsed);
+					HUDController.instance.ClearMessage (HUDController.instance.messageUsed - 1);
 				}
             }
             else if (!lvlcomp)

@@ -100,7 +100,7 @@ public class L8_script : MonoBehaviour
 
                 if (objectives[3] == true)
                 {
-					HUDController.instance.ClearMessage (HUDController.instance.messageUsed);
+					HUDController.instance.ClearMessage (HUDController.instance.messageUsed - 1);
                
                 }
             }

@@ -50,7 +50,7 @@ public class L9_script : MonoBehaviour
                 objectives[0] = !Activities[0].GetComponent<UnlockDoor>().closed;
 
 				if (objectives [0] == true) {
-					HUDController.instance.ClearMessage (HUDController.instance.messageUsed);
+					HUDController.instance.ClearMessage (HUDController.instance.messageUsed - 1);
 				}
             }
             else if (!lvlcomp)

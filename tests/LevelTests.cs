@@ -29,6 +29,7 @@ public class LevelTests : GameTest
 
     void Complete()
     {
+        Assert.Equal("", Hud(0));
         Assert.False(lm.panels[5].activeSelf);
         Host.Run(3.1f);
         Assert.True(lm.panels[5].activeSelf);
