@@ -51,7 +51,7 @@ public class PropTests : GameTest
     [Fact]
     public void ACameraSeesThePlayerOnlyWithNothingNearerOnItsRay()
     {
-        var cctv = Built(() => Obj<CCTVPlayerDetection>("CCTV"));
+        var cctv = Built(() => Obj<BoxCollider>("CCTV").gameObject.AddComponent<CCTVPlayerDetection>());
         cctv.transform.position = new Vector3(0, 0, 10);
         var sighting = lm.GetComponent<LastPlayerSighting>();
         var crate = Obj<BoxCollider>("Crate");

@@ -31,7 +31,8 @@ namespace UnityEngine
     {
         /// <summary>
         /// The nearest enabled collider on an active object whose position lies within half a unit
-        /// of the ray; colliders have no shape here.
+        /// of the ray; colliders have no shape here. One at or behind the origin is not hit, as a
+        /// ray does not hit the collider it starts in.
         /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
@@ -43,7 +44,7 @@ namespace UnityEngine
                 if (!c.enabled || !c.gameObject.activeInHierarchy) continue;
                 Vector3 offset = c.transform.position - origin;
                 float along = Vector3.Dot(offset, dir);
-                if (along < 0 || (offset - dir * along).magnitude > 0.5f || along >= best) continue;
+                if (along <= 0 || (offset - dir * along).magnitude > 0.5f || along >= best) continue;
                 best = along;
                 hitInfo = new RaycastHit { collider = c, distance = along };
             }
