@@ -70,17 +70,15 @@ public class GameplayTests : GameTest
     [Fact]
     public void TheRatePromptComesAfterTwoCountedCompletionsAndTheReviewEndsIt()
     {
-        Level_Manager lm = null;
-        for (int i = 0; i < 2; i++)
+        Level_Manager Complete()
         {
-            lm = Play(0);
+            Level_Manager played = Play(0);
             Level_Changer.LevelComplete = true;
             Host.Frame();
-            Assert.False(lm.panels[6].activeSelf);
+            return played;
         }
-        lm = Play(0);
-        Level_Changer.LevelComplete = true;
-        Host.Frame();
+        for (int i = 0; i < 2; i++) Assert.False(Complete().panels[6].activeSelf);
+        Level_Manager lm = Complete();
         Assert.True(lm.panels[6].activeSelf);
         Assert.False(lm.panels[5].activeSelf);
         Host.Frame();
@@ -93,9 +91,7 @@ public class GameplayTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt(Level_Changer.rateus));
         for (int i = 0; i < 3; i++)
         {
-            lm = Play(0);
-            Level_Changer.LevelComplete = true;
-            Host.Frame();
+            lm = Complete();
             Assert.False(lm.panels[6].activeSelf);
             Assert.True(lm.panels[5].activeSelf);
         }
