@@ -43,7 +43,7 @@ public class AudioManager : MonoBehaviour
             // Update searches for this exact name, so renaming it here stops the volume sync.
             GameObject music = new GameObject("Background Music");
             music.AddComponent<AudioSource>();
-            music.AddComponent<AudioSource>().priority = 150;
+            music.GetComponent<AudioSource>().priority = 150;
 
             //Assign reference to background music audiosource
             AudioSource backgroundAudioSource = music.GetComponent<AudioSource>();

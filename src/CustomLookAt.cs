@@ -12,7 +12,7 @@ public class CustomLookAt : MonoBehaviour
         {
             Debug.Log("LookingAT");
             // lookAtTarget must be assigned while shouldLookAt is true, or this throws.
-            transform.LookAt(lookAtTarget.localPosition);
+            transform.LookAt(lookAtTarget.position);
         }
         
     }

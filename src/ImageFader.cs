@@ -25,8 +25,8 @@ public class ImageFader : MonoBehaviour
 		print(nextState.IsName("Default"));
 
 		// The current state must not be Default, so an idle Default-to-Default transition doesn't
-		// toggle the image.
-		if(nextState.IsName("Default") && !currentState.IsName("Default"))
+		// toggle the image; a fade flag must be set, so the rest of the transition doesn't either.
+		if(nextState.IsName("Default") && !currentState.IsName("Default") && (anim.GetBool("fadeIn") || anim.GetBool("fadeOut")))
 		{
 			img.enabled = !img.enabled;
 			anim.SetBool("fadeIn", false);

@@ -35,9 +35,7 @@ public class L1_script : MonoBehaviour
 	void Start()
 	{
 		parent.Player.transform.position = transform.GetChild(0).position;
-		// Unlike the other levels, this uses the spawn point's localRotation, which is world
-		// rotation only if the spawn has an unrotated parent.
-		parent.Player.transform.rotation = transform.GetChild(0).localRotation;
+		parent.Player.transform.rotation = transform.GetChild(0).rotation;
 		
 		parent.Player.SetActive(true);
 		parent.PlayerCamera.SetActive(true);
@@ -52,7 +50,7 @@ public class L1_script : MonoBehaviour
 		parent.FadeOut();
 
 		Activities[0].SetActive(true);
-		Activities[3].SetActive(true);
+		Activities[3].SetActive(false);
 
 		Transform keys = Activities[2].transform;
 		 // The last child of Activities[2] is the key that stays hidden until objective 1 is

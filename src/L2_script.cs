@@ -84,7 +84,6 @@ public class L2_script : MonoBehaviour
 					{
 						HUDController.instance.ClearMessage(HUDController.instance.messageUsed - 1);
 						Keys[0].SetActive(true);
-						Keys[1].SetActive(true);
 						Show_Objective(2);
 					}
 				}

@@ -30,10 +30,9 @@ public class L5_script : MonoBehaviour
         parent.Player.SetActive(true);
         parent.PlayerCamera.SetActive(true);
         parent.PlayerUI.SetActive(true);
-		// Activities 0 and 1 start enabled, so step 1's trigger is live from the start even though
-		// step 0 enables it again.
+		// Step 1's trigger stays off until step 0 enables it, so the steps complete in order.
 		Activities [0].SetActive (true);
-		Activities [1].SetActive (true);
+		Activities [1].SetActive (false);
 
 	}
 

@@ -278,9 +278,8 @@ public class Level_Changer : MonoBehaviour
               
                 
 
-                // The shown score uses time*1 but the banked amount uses time*100, so with 12.4 s
-                // left and a bonus of 50 the panel shows 62 while 1290 is added.
-                lvlCompText.text = "Score : " + (Mathf.RoundToInt(time*1) + level_manager.Bonus[Level_Manager.levels ]).ToString()+"\n";
+                // The shown score is the banked amount: with 12.4 s left and a bonus of 50, 1290.
+                lvlCompText.text = "Score : " + (Mathf.RoundToInt(time*100) + level_manager.Bonus[Level_Manager.levels ]).ToString()+"\n";
                 PlayerPrefs.SetInt(Level_Manager.money,PlayerPrefs.GetInt(Level_Manager.money,0) + Mathf.RoundToInt(time * 100+ level_manager.Bonus[Level_Manager.levels]));
                 lvlCompText.text = lvlCompText.text + "Total Score : " + PlayerPrefs.GetInt(Level_Manager.money,0).ToString()+"\n";
                 
@@ -297,12 +296,11 @@ public class Level_Changer : MonoBehaviour
     {
         print(level);
         level++;
-        // Wraps after ten levels, yet only children 0 to 2 are cleared, so a level above 2 stays
-        // on together with earlier ones.
+        // Wraps after ten levels; all ten children are cleared before the new level is shown.
         if (level >= 10)
             level = 0;
         print(level);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 10; i++)
         {
             transform.GetChild(i).gameObject.SetActive(false);
         }
@@ -364,16 +362,16 @@ public class Level_Changer : MonoBehaviour
     }
     public void OnHelpClick()
     {
-        if (!panels[5].activeInHierarchy)
+        if (!panels[0].activeInHierarchy)
         {
             GameObject.Find("Background Music").GetComponent<AudioSource>().Stop();
-            panels[5].SetActive(true);
+            panels[0].SetActive(true);
             Time.timeScale = 0f;
             mask.SetActive(true);
         }
         else
         {
-            panels[5].SetActive(false);
+            panels[0].SetActive(false);
             Time.timeScale = 1;
             mask.SetActive(false);
             GameObject.Find("Background Music").GetComponent<AudioSource>().Play();

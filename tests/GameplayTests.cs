@@ -55,7 +55,7 @@ public class GameplayTests : GameTest
         Host.Frame();
         float left = Level_Changer.time;
         Assert.True(lm.panels[5].activeSelf);
-        Assert.Equal("Score : " + (Mathf.RoundToInt(left) + 50) + "\nTotal Score : " + Mathf.RoundToInt(left * 100 + 50) + "\n", Changer.lvlCompText.text);
+        Assert.Equal("Score : " + (Mathf.RoundToInt(left * 100) + 50) + "\nTotal Score : " + Mathf.RoundToInt(left * 100 + 50) + "\n", Changer.lvlCompText.text);
         Assert.Equal(2, PlayerPrefs.GetInt(UI_Handler.UnlockedLevels));
         Assert.Equal(0, Time.timeScale);
         Assert.False(Level_Changer.LevelComplete);
@@ -127,9 +127,10 @@ public class GameplayTests : GameTest
         Changer.OnResumeClick();
 
         Changer.OnHelpClick();
-        Assert.True(lm.panels[5].activeSelf);
-        Changer.OnHelpClick();
+        Assert.True(lm.panels[0].activeSelf);
         Assert.False(lm.panels[5].activeSelf);
+        Changer.OnHelpClick();
+        Assert.False(lm.panels[0].activeSelf);
 
         var dialog = Scenes.Obj("Dialog");
         Changer.OK_run(dialog);
@@ -202,10 +203,12 @@ public class GameplayTests : GameTest
         Assert.True(fade.GetBool("fadeOut") && !fade.GetBool("fadeIn"));
         Image image = lm.FadeImg.GetComponent<Image>();
         fade.Play("FadeOut");
-        fade.CrossFade("Default", 0.01f);
-        Host.Frame(0.02f);
-        Host.Frame(0.02f);
-        Assert.False(image.enabled);
+        fade.CrossFade("Default", 0.1f);
+        for (int i = 0; i < 6; i++)
+        {
+            Host.Frame(0.02f);
+            Assert.False(image.enabled);
+        }
         Assert.False(fade.GetBool("fadeOut"));
     }
 

@@ -223,8 +223,9 @@ public class PropTests : GameTest
             return d;
         });
         var look = Obj<CustomLookAt>("Looker");
-        look.lookAtTarget = Obj("Mark").transform;
-        look.lookAtTarget.localPosition = new Vector3(0, 0, -4);
+        look.lookAtTarget = Obj("Mark", Obj("Room").transform).transform;
+        look.lookAtTarget.parent.position = new Vector3(0, 0, -8);
+        look.lookAtTarget.localPosition = new Vector3(0, 0, 4);
         look.shouldLookAt = true;
         var walker = Built(() =>
         {
