@@ -90,6 +90,11 @@ public class CombatTests : GameTest
         Assert.True(fist.enabled);
         playerAnim.Play("Idle");
         Assert.False(fist.enabled);
+        playerAnim.Play("Punch1");
+        Host.Run(0.05f);
+        playerAnim.Play("Idle");
+        Host.Run(0.2f);
+        Assert.False(fist.enabled);
     }
 
     [Fact]
@@ -157,9 +162,10 @@ public class CombatTests : GameTest
         Assert.Equal(70, player.health);
         Assert.Equal(3, sounds.oneShots.Count);
         player.health = 10;
-        limbs[0].enabled = true;
+        limbs[0].enabled = chest.enabled = fist.enabled = true;
         chest.SendMessage("OnTriggerEnter", limbs[0]);
         Assert.True(player.isDead);
+        Assert.False(chest.enabled || fist.enabled);
         Assert.Equal(501, playerAnim.GetInteger("ATK_ID"));
         Host.Frame();
         Assert.True(playerAnim.GetBool("Dead"));
@@ -170,6 +176,8 @@ public class CombatTests : GameTest
     {
         var alarm = GameObject.Find("AlarmTrigger");
         Assert.Equal(7, alarm.GetComponent<ZALNEBEXAlarmScript>().AlarmArea);
+        ZALNEBEXEnemyScripts deaf = Object.Instantiate(enemy, new Vector3(40, 0, 5), Quaternion.identity);
+        deaf.canDetectAlarm = false;
         player.transform.position = new Vector3(30, 0, 0);
         player.SendMessage("OnTriggerEnter", alarm.GetComponent<Collider>());
         Assert.Equal(7, player.AlarmArea);
@@ -177,6 +185,7 @@ public class CombatTests : GameTest
         player.transform.position = new Vector3(40, 0, 0);
         Host.Frame();
         Assert.Equal(new Vector3(30, 0, 0), enemy.GetComponent<NavMeshAgent>().destination);
+        Assert.Equal(player.transform.position, deaf.GetComponent<NavMeshAgent>().destination);
     }
 
     [Fact]

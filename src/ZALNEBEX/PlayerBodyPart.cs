@@ -23,8 +23,7 @@ public class PlayerBodyPart : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Walks up at most 20 parents looking for the enemy script; if none is found, t ends null and
-	/// t.name throws.
+	/// Walks up at most 20 parents looking for the enemy script; if none is found, t ends null.
 	/// </summary>
 	void OnTriggerEnter(Collider other) {
 		Transform t = other.transform;
@@ -44,7 +43,7 @@ public class PlayerBodyPart : MonoBehaviour {
 			
 		}
 		
-		if(useDebug)Debug.Log(t.name);
+		if(useDebug && t != null)Debug.Log(t.name);
 		
 		// Hits landing after the player has died are ignored entirely.
 		if(!rootParent.isDead) {

@@ -270,8 +270,8 @@ namespace ZALNEBEX
                 }
 
                 // Runs after the state checks, so while the shared alarm flag is set it overrides
-                // any chase or return destination.
-                if (player.GetComponent<ZALNEBEXPlayerScripts>().alarmTriggeredByPlayer)
+                // any chase or return destination of an enemy that detects alarms.
+                if (canDetectAlarm && player.GetComponent<ZALNEBEXPlayerScripts>().alarmTriggeredByPlayer)
                 {
                     agent.SetDestination(alarmTriggerPosition);
                 }
@@ -408,17 +408,21 @@ namespace ZALNEBEX
 
                 // Alarms farther than 10000 units are never written.
                 float distance = 10000;
+                ZALNEBEXAlarmScript nearest = null;
 
                 for (int i = 0; i < alarms.Length; i++)
                 {
-                    // AlarmArea is written to every alarm nearer than all before it in the array.
-                    // The last write lands on the nearest one.
+                    // Only the nearest alarm gets this enemy's AlarmArea.
                     if (Vector3.Distance(transform.position,alarms[i].transform.position) < distance)
                     {
                         distance = Vector3.Distance(transform.position, alarms[i].transform.position);
-                        alarms[i].AlarmArea = AlarmArea;
+                        nearest = alarms[i];
                     }
                            
+                }
+                if (nearest != null)
+                {
+                    nearest.AlarmArea = AlarmArea;
                 }
             }
         }

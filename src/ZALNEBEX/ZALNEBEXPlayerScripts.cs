@@ -65,6 +65,9 @@ namespace ZALNEBEX
         [Header("Debugger")]
         public bool useDebug;
 
+        // The pending collider switch-on of each attack state, stopped if the state exits first.
+        private Dictionary<int, Coroutine> stateRoutines = new Dictionary<int, Coroutine>();
+
         /// <summary>
         /// Static and shared. The player subscribes itself in OnEnable, so invoking it from
         /// OnTriggerEnter does not hit a null delegate while enabled.
@@ -162,7 +165,7 @@ namespace ZALNEBEX
             {
                 delayTime = 0;
             }
-            StartCoroutine(StateEnter(stateInfo, delayTime));
+            stateRoutines[stateInfo.fullPathNameHash] = StartCoroutine(StateEnter(stateInfo, delayTime));
 
 
             // The combo timer uses the full, uncapped state length.
@@ -211,7 +214,8 @@ namespace ZALNEBEX
                         Debug.Log("StateName: " + state.stateName);
 
                     }
-                    // These stay enabled until OnStateExit sees the same state name.
+                    // These stay enabled until OnStateExit sees the same state name; an exit before
+                    // the delay ends stops this coroutine, so they are not turned on.
                     foreach (Collider bodypart in state.bod)
                     {
                         bodypart.enabled = true;
@@ -227,6 +231,11 @@ namespace ZALNEBEX
 
         public void OnStateExit(AnimatorStateInfo stateInfo)
         {
+            Coroutine pending;
+            if (stateRoutines.TryGetValue(stateInfo.fullPathNameHash, out pending))
+            {
+                StopCoroutine(pending);
+            }
             foreach (AttackStates state in attackStates)
             {
                 if (stateInfo.IsName(state.stateName))
@@ -319,6 +328,7 @@ namespace ZALNEBEX
                 else if (health <= 0)
                 {
                     isDead = true;
+                    DisableColliders();
                     foreach (DeadStates deadstate in deadStates)
                     {
                         if (AttackOrigin == deadstate.attackOrigin)

@@ -134,6 +134,7 @@ namespace UnityEngine
     {
         internal string fullName;
         public float length { get; internal set; }
+        public int fullPathNameHash { get { return fullName == null ? 0 : fullName.GetHashCode(); } }
 
         public bool IsName(string name)
         {

@@ -267,7 +267,7 @@ namespace UnityEngine
             }
             var routine = new Routine { owner = owner, body = body };
             if (Step(routine)) routines.Add(routine);
-            return new Coroutine();
+            return new Coroutine { routine = routine };
         }
 
         static bool Step(Routine routine)

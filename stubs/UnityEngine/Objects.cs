@@ -200,6 +200,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Host.routines.Remove(routine.routine); }
         public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { owner = this, method = methodName, at = Time.time + time }); }
         public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
         public static void print(object message) { Debug.Log(message); }
@@ -210,7 +211,7 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
     }
 
-    public sealed class Coroutine { }
+    public sealed class Coroutine { internal Host.Routine routine; }
 
     public class YieldInstruction { }
 
