@@ -71,9 +71,8 @@ public class SoldierScriptZALNEBEX : MonoBehaviour
 
     void DisplayTextOnCollision()
     {
-        GameObject text_3D = (GameObject)Instantiate(scoreObject, scoreObject.transform.position, scoreObject.transform.rotation);
+        GameObject text_3D = Instantiate(scoreObject, scoreObject.transform.position, scoreObject.transform.rotation);
         text_3D.GetComponent<Renderer>().enabled = true;
-        TextMesh value = text_3D.GetComponent<TextMesh>();
         Destroy(text_3D, 2f);
     }
 
