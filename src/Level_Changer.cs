@@ -312,13 +312,11 @@ public class Level_Changer : MonoBehaviour
     {
         // Remaining time is the level limit minus time since load; for example 90 minus 25.5 gives
         // 64.5, shown as "1:4", because seconds are not padded.
-        time = Time.timeSinceLevelLoad;
-        time = level_manager.time[Level_Manager.levels ] - time;
+        time = level_manager.time[Level_Manager.levels ] - Time.timeSinceLevelLoad;
 
         int min = (int)Mathf.Floor(time / 60);
         int seconds = (int)time % 60;
-        string formatedScoreForScore = min + ":" + seconds;
-        timeText.text = formatedScoreForScore;
+        timeText.text = min + ":" + seconds;
     }
     public void OK_run(GameObject diag)
     {
