@@ -121,7 +121,7 @@ public class L1_script : MonoBehaviour
 					print(Activities[4].GetComponent<CameraPathAnimator>().percentage);
 					// Percentage reaching 1 means the path has ended, and control then goes back
 					// to the player camera.
-					objectives[4] = Activities[4].GetComponent<CameraPathAnimator>().percentage >= 1 ? true : false;
+					objectives[4] = Activities[4].GetComponent<CameraPathAnimator>().percentage >= 1;
 
 					if(objectives[4])
 					{
