@@ -13,10 +13,6 @@ public class SetTimeOutFromAnimation : StateMachineBehaviour {
 	// OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
 	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
 	    
-	    // Clip length clamped to 0.75 seconds; the clamped value is not used afterwards.
-	    float _time = stateInfo.length;
-	    if(_time > 0.75f) _time = 0.75f;
-	 
         animator.gameObject.SendMessage("OnStateEnter", stateInfo);
 	}
 
