@@ -50,21 +50,21 @@ public class Puzzle_Checker : MonoBehaviour
             {
                 // True only when every box is done; an empty list leaves it false, so the puzzle
                 // never completes.
-                bool x = false;
+                bool allDone = false;
                 for (int i = 0; i < puzzleBoxes.Length; i++)
                 {
                     if (puzzleBoxes[i].done)
                     {
-                        x = true;
+                        allDone = true;
                     }
                     else
                     {
-                        x = false;
+                        allDone = false;
                         break;
                     }
 
                 }
-                done = x;
+                done = allDone;
 
                 if (done)
                 {

@@ -42,21 +42,21 @@ public class Puzzle_Checker2 : MonoBehaviour
         {
             if (done == false)
             {
-                bool x = false;
+                bool allDone = false;
                 for (int i = 0; i < puzzleBoxes.Length; i++)
                 {
                     if (puzzleBoxes[i].done)
                     {
-                        x = true;
+                        allDone = true;
                     }
                     else
                     {
-                        x = false;
+                        allDone = false;
                         break;
                     }
 
                 }
-                done = x;
+                done = allDone;
 
                 if (done)
                 {
