@@ -214,11 +214,11 @@ namespace ZALNEBEX {
 
 			// SoundManager is looked up by name on every hit and must carry MeeleeSounds. Every
 			// clip with a matching name plays, and no match plays nothing.
-			MeeleeSounds getAudioClips = GameObject.Find("SoundManager").GetComponent<MeeleeSounds>();
+			MeeleeSounds sounds = GameObject.Find("SoundManager").GetComponent<MeeleeSounds>();
 
-			for (int i = 0; i < getAudioClips.audioClips.Length; i++) {
-				if (getAudioClips.audioClips [i].name == name) {
-					getAudioClips.aud.PlayOneShot (getAudioClips.audioClips [i].clip);
+			for (int i = 0; i < sounds.audioClips.Length; i++) {
+				if (sounds.audioClips [i].name == name) {
+					sounds.aud.PlayOneShot (sounds.audioClips [i].clip);
 				}
 			}
 

@@ -53,23 +53,23 @@ public class PlayerBodyPart : MonoBehaviour {
             // silently stops damage.
             if (other.name ==  "LeftHand")
             {
-                int damage2 = t.GetComponent<ZALNEBEXEnemyScripts>().enemyAttackDamage;
+                int damage = t.GetComponent<ZALNEBEXEnemyScripts>().enemyAttackDamage;
                 if (useDebug) Debug.Log("PlayerTrigger: " + other.name);
                 // Disabling the striking collider stops one swing from registering several hits on
                 // later trigger entries.
                 other.GetComponent<Collider>().enabled = false;
                 // 901, 900 and 902 select the reaction per striking limb; damage comes from the
                 // enemy found above.
-                rootParent.SetReaction(901, other.name, damage2);
+                rootParent.SetReaction(901, other.name, damage);
                 PlaySound("Punch");
             }
 
             if (other.name == "RighteHand")
             {
-                int damage2 = t.GetComponent<ZALNEBEXEnemyScripts>().enemyAttackDamage;
+                int damage = t.GetComponent<ZALNEBEXEnemyScripts>().enemyAttackDamage;
                 if (useDebug) Debug.Log("PlayerTrigger: " + other.name);
                 other.GetComponent<Collider>().enabled = false;
-                rootParent.SetReaction(900, other.name, damage2);
+                rootParent.SetReaction(900, other.name, damage);
                 PlaySound("Punch");
             }
 
@@ -81,10 +81,10 @@ public class PlayerBodyPart : MonoBehaviour {
 
             if (other.name == "RightToe_End")
             {
-                int damage2 = t.GetComponent<ZALNEBEXEnemyScripts>().enemyAttackDamage;
+                int damage = t.GetComponent<ZALNEBEXEnemyScripts>().enemyAttackDamage;
                 if (useDebug) Debug.Log(other.name);
                 other.GetComponent<Collider>().enabled = false;
-                rootParent.SetReaction(902, other.name, damage2);
+                rootParent.SetReaction(902, other.name, damage);
                 PlaySound("Punch");
             }
 

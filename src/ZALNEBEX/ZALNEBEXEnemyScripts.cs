@@ -407,15 +407,15 @@ namespace ZALNEBEX
                 alarms = FindObjectsOfType<ZALNEBEXAlarmScript>();
 
                 // Alarms farther than 10000 units are never written.
-                float distance = 10000;
+                float nearestDistance = 10000;
                 ZALNEBEXAlarmScript nearest = null;
 
                 for (int i = 0; i < alarms.Length; i++)
                 {
                     // Only the nearest alarm gets this enemy's AlarmArea.
-                    if (Vector3.Distance(transform.position,alarms[i].transform.position) < distance)
+                    if (Vector3.Distance(transform.position,alarms[i].transform.position) < nearestDistance)
                     {
-                        distance = Vector3.Distance(transform.position, alarms[i].transform.position);
+                        nearestDistance = Vector3.Distance(transform.position, alarms[i].transform.position);
                         nearest = alarms[i];
                     }
                            

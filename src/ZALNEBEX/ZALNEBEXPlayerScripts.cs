@@ -273,9 +273,9 @@ namespace ZALNEBEX
             {
                 body.enabled = false;
             }
-            foreach (Collider body in weapons)
+            foreach (Collider weapon in weapons)
             {
-                body.enabled = false;
+                weapon.enabled = false;
             }
         }
 
